@@ -127,7 +127,7 @@ namespace upico
 				{
 					cfgData_ = new ConfigData(String.Empty, String.Empty, true, true, true, 10, 10);
 					
-					if (RegistryHelper.AddToAutorun(Application.ExecutablePath))
+					if (!RegistryHelper.AddToAutorun(Application.ExecutablePath))
 					{
 						pef = new PopupErrorForm("Не удалось добавить программу\r в автозапуск");
 						pef.Show();
@@ -141,6 +141,10 @@ namespace upico
 			}
 			#endregion
 
+			// Mono places a CenterScreen form after Load, over the position set here: the form is
+			// centered now and kept where Load leaves it.
+			CenterToScreen();
+			StartPosition = FormStartPosition.Manual;
 			Rectangle work = Screen.PrimaryScreen.WorkingArea;
 
 			// The saved position is applied only when it lies inside the primary working area.
