@@ -219,15 +219,49 @@ namespace upico.Tests
 			Assert.True(WebHelper.LoginToServer(ImageHost.Email, ImageHost.Password, out hash));
 			List<int> progress = new List<int>();
 			UploadTaskManager manager = new UploadTaskManager(p => { lock (progress) progress.Add(p); return true; }, false);
+			String[] files = TwoFiles();
 			manager.Start();
-			manager.AddTask(new UploadTask(TwoFiles(), "made-up"));
-			manager.AddTask(new UploadTask(TwoFiles().Take(1).ToArray(), hash));
-			manager.AddTask(new UploadTask(TwoFiles().Skip(1).ToArray(), hash));
+			manager.AddTask(new UploadTask(files, "made-up"));
+			manager.AddTask(new UploadTask(files.Take(1).ToArray(), hash));
+			manager.AddTask(new UploadTask(files.Skip(1).ToArray(), hash));
 			Assert.True(WaitFor(() => Album(2).Length == 1 && progress.Last() == 0));
 			manager.Stop();
 			Assert.Equal(new[] { "a.png" }, Album(1));
 			Assert.Equal(new[] { "b.png" }, Album(2));
 			Assert.Contains(100, progress);
+		}
+
+		private static void Xdotool(String commands)
+		{
+			System.Diagnostics.Process.Start("xdotool", commands).WaitForExit();
+		}
+
+		[Fact]
+		public void HotKeyPressedOnTheDisplayRaisesKeyPressedAndATakenOneThrows()
+		{
+			KeyboardHook hook = new KeyboardHook();
+			int pressed = 0;
+			hook.KeyPressed += (s, e) => pressed++;
+			hook.RegisterHotKey(Code.ModifierKeys.Control | Code.ModifierKeys.Shift, Keys.F9);
+			Xdotool("key ctrl+shift+F9");
+			Assert.True(WaitFor(() => pressed == 1));
+			Assert.Throws<InvalidOperationException>(() => new KeyboardHook().RegisterHotKey(Code.ModifierKeys.Control | Code.ModifierKeys.Shift, Keys.F9));
+		}
+
+		[Fact]
+		public void PressMoveAndReleaseRaiseTheMouseHookEventsUntilItIsDisposed()
+		{
+			List<String> events = new List<String>();
+			Code.Mouse.MouseHook hook = new Code.Mouse.MouseHook();
+			hook.LeftButtonKeyDown += (s, e) => { lock (events) events.Add(String.Format("down {0},{1}", e.X, e.Y)); };
+			hook.MouseMove += (s, e) => { lock (events) events.Add(String.Format("move {0},{1}", e.X, e.Y)); };
+			hook.LeftButtonKeyUp += (s, e) => { lock (events) events.Add(String.Format("up {0},{1}", e.X, e.Y)); hook.Dispose(); };
+			Xdotool("mousemove 100 120 sleep 0.2 mousedown 1 sleep 0.2 mousemove 150 170 sleep 0.2 mouseup 1 sleep 0.2 mousemove 10 10 sleep 0.2");
+			lock (events)
+			{
+				Assert.Equal("up 150,170", events.Last());
+				Assert.True(events.IndexOf("down 100,120") >= 0 && events.IndexOf("down 100,120") < events.IndexOf("move 150,170"));
+			}
 		}
 	}
 }
