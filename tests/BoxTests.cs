@@ -11,8 +11,8 @@ using Xunit;
 namespace upico.Tests
 {
 	/// <summary>
-	/// The widget's jobs, run through Box as the program joins its parts; the registry is the
-	/// one under the HOME that the test command gives
+	/// The widget's jobs, run through Box as the program joins its parts, and the parts they
+	/// rest on; the registry is the one under the HOME that the test command gives
 	/// </summary>
 	public class BoxTests : IClassFixture<ImageHost>
 	{
@@ -105,7 +105,7 @@ namespace upico.Tests
 			{
 				ConfigData data;
 				Assert.True(RegistryHelper.LoadUserInformationFromRegistry(out data));
-				Assert.Equal(new object[] { "", "", true, true, true, 10, 10 }, new object[] { data.Email, data.Password, data.UseAutorun, data.LoadToLastSessionAlbum, data.Reserved, data.Left, data.Top });
+				Assert.Equal(new object[] { String.Empty, String.Empty, true, true, true, 10, 10 }, new object[] { data.Email, data.Password, data.UseAutorun, data.LoadToLastSessionAlbum, data.Reserved, data.Left, data.Top });
 				Assert.Equal(Application.ExecutablePath, Registry.CurrentUser.OpenSubKey(@"Software\Microsoft\Windows\CurrentVersion\Run").GetValue("upico"));
 				Assert.DoesNotContain(Application.OpenForms.OfType<PopupErrorForm>(), f => f.Controls.Cast<Control>().Any(c => c.Text.Contains("автозапуск")));
 			}
@@ -127,14 +127,14 @@ namespace upico.Tests
 				Set(box, "hash_", "session");
 				OnShown("Config", f => { f.Controls["emailTextBox"].Text = "other@example.com"; f.CancelButton.PerformClick(); });
 				Click(box, "настройкиToolStripMenuItem");
-				Assert.Equal("", Get<ConfigData>(box, "cfgData_").Email);
+				Assert.Equal(String.Empty, Get<ConfigData>(box, "cfgData_").Email);
 				Assert.Equal("session", Get<String>(box, "hash_"));
 
 				OnShown("Config", f => { f.Controls["emailTextBox"].Text = "other@example.com"; f.Controls["passwordTextBox"].Text = "pw"; ((CheckBox)f.Controls["autorunCheckBox"]).Checked = false; f.AcceptButton.PerformClick(); });
 				Click(box, "настройкиToolStripMenuItem");
 				ConfigData data = Get<ConfigData>(box, "cfgData_");
 				Assert.Equal(new object[] { "other@example.com", "pw", false, true, 10 }, new object[] { data.Email, data.Password, data.UseAutorun, data.LoadToLastSessionAlbum, data.Left });
-				Assert.Equal("", Get<String>(box, "hash_"));
+				Assert.Equal(String.Empty, Get<String>(box, "hash_"));
 			}
 		}
 

@@ -254,7 +254,7 @@ int BitBlt(DC *dest, int x, int y, int width, int height, DC *src, int xSrc, int
 {
 	Window root;
 	int sx, sy;
-	unsigned sw, sh, border, depth, dw, dh;
+	unsigned sw, sh, border, depth, dw = 0, dh = 0;
 	if (xSrc < 0) x -= xSrc, width += xSrc, xSrc = 0;
 	if (ySrc < 0) y -= ySrc, height += ySrc, ySrc = 0;
 	GdipGetImageWidth(dest->bitmap, &dw);
