@@ -72,6 +72,16 @@ namespace upico.Tests
 			return done();
 		}
 
+		/// <summary>
+		/// Puts the account into the settings of a started box, as the settings dialog would
+		/// </summary>
+		private static void SignIn(Box box, String password)
+		{
+			ConfigData data = Get<ConfigData>(box, "cfgData_");
+			data.Email = ImageHost.Email;
+			data.Password = password;
+		}
+
 		private static Box Start()
 		{
 			Box box = new Box();
@@ -143,9 +153,7 @@ namespace upico.Tests
 		{
 			using (Box box = Start())
 			{
-				ConfigData data = Get<ConfigData>(box, "cfgData_");
-				data.Email = ImageHost.Email;
-				data.Password = ImageHost.Password;
+				SignIn(box, ImageHost.Password);
 				Drop(box, TwoFiles());
 				Assert.True(WaitFor(() => Album(1).Length == 2));
 				Assert.Equal(new[] { "a.png", "b.png" }, Album(1));
@@ -158,9 +166,7 @@ namespace upico.Tests
 		{
 			using (Box box = Start())
 			{
-				ConfigData data = Get<ConfigData>(box, "cfgData_");
-				data.Email = ImageHost.Email;
-				data.Password = "wrong";
+				SignIn(box, "wrong");
 				Drop(box, TwoFiles());
 				Assert.Empty(Get<String>(box, "hash_"));
 				Assert.True(Get<PopupErrorForm>(box, "pef").Visible);
@@ -188,9 +194,7 @@ namespace upico.Tests
 			Directory.SetCurrentDirectory(host_.Store);
 			using (Box box = Start())
 			{
-				ConfigData data = Get<ConfigData>(box, "cfgData_");
-				data.Email = ImageHost.Email;
-				data.Password = ImageHost.Password;
+				SignIn(box, ImageHost.Password);
 				OnShown("DialogForm", f => f.AcceptButton.PerformClick());
 				OnShown("PreviewForm", f => f.AcceptButton.PerformClick());
 				Click(box, "hiToolStripMenuItem");

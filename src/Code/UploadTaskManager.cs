@@ -123,9 +123,10 @@ namespace upico.Code
 					int count = (int)Math.Min(8192, body.Length - sent);
 					stream.Write(bytes, sent, count);
 					sent += count;
-					if (percent != (int)(100L * sent / body.Length))
+					int now = (int)(100L * sent / body.Length);
+					if (now != percent)
 					{
-						percent = (int)(100L * sent / body.Length);
+						percent = now;
 						showProgress_(percent);
 					}
 				}
