@@ -301,6 +301,8 @@ namespace upico
 				//Copy screen
 				gr.CopyFromScreen(Screen.PrimaryScreen.Bounds.X, Screen.PrimaryScreen.Bounds.Y, 0, 0, Screen.PrimaryScreen.Bounds.Size, CopyPixelOperation.SourceCopy);
 				bmp.Save(saveScreenShot.FileName, System.Drawing.Imaging.ImageFormat.Png);
+				gr.Dispose();
+				bmp.Dispose();
 				
 				// The form is shown again before the modal preview opens.
 				Show(); //Return main form
@@ -317,12 +319,15 @@ namespace upico
                     }
 
                     //Ok, hash ok!
-                    if (utm_ == null)
+                    if (!String.IsNullOrEmpty(hash_))
                     {
-                        utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
-                        utm_.Start();
+                        if (utm_ == null)
+                        {
+                            utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
+                            utm_.Start();
+                        }
+                        utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
                     }
-                    utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
 				}
 			}
 		}
@@ -348,12 +353,14 @@ namespace upico
 		{
 			// The bar fills from the bottom with height 38*GlobalIndex/100 in integer math. At 50
 			// the top edge is 38-19=19, and at 0 the rectangle starts below the client area.
-			e.Graphics.FillRectangle(new Pen(Color.FromArgb(255,255,15)).Brush, 0, 38 - (38 * GlobalIndex / 100), 38, 38);
+			using (Brush fill = new SolidBrush(Color.FromArgb(255,255,15)))
+				e.Graphics.FillRectangle(fill, 0, 38 - (38 * GlobalIndex / 100), 38, 38);
 			
 			// The percentage text is drawn only while progress is nonzero.
 			if (GlobalIndex != 0)
 			{
-				e.Graphics.DrawString(String.Format("{0}%", GlobalIndex.ToString()), new Font("Arial", 6.0F), new Pen(Color.Black).Brush, 21, 0);
+				using (Font font = new Font("Arial", 6.0F))
+					e.Graphics.DrawString(String.Format("{0}%", GlobalIndex.ToString()), font, Brushes.Black, 21, 0);
 				
 			}
 
@@ -392,10 +399,11 @@ namespace upico
                     Code.WinApiWrapper.GDI32.SelectObject(memoryDC, blt2);
                     Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, rect.Width, rect.Height, sourceDC, 0, 0, 0x00cc0020);
 
-                    Code.WinApiWrapper.GDI32.DeleteDC(sourceDC);
+                    Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
                     Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);
 
                     Bitmap im = Image.FromHbitmap(blt2);
+                    Code.WinApiWrapper.GDI32.DeleteObject(blt2);
 
                     //Make
                     saveScreenShot.InitialDirectory = Directory.GetCurrentDirectory();
@@ -418,11 +426,13 @@ namespace upico
                             }
 
                             //Ok, hash ok!
-                            if (utm_ == null) {
-                                utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
-                                utm_.Start();
+                            if (!String.IsNullOrEmpty(hash_)) {
+                                if (utm_ == null) {
+                                    utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
+                                    utm_.Start();
+                                }
+                                utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
                             }
-                            utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
                         }
                     }
                 }
@@ -438,6 +448,9 @@ namespace upico
 		/// </summary>
 		private void захватитьОбластьЭкранаToolStripMenuItem_Click(object sender, EventArgs e)
 		{
+			// A capture started again before the release unhooks the earlier hook first.
+			if (mhClick != null)
+				mhClick.Dispose();
 			mhClick = new Code.Mouse.MouseHook();
 			mhClick.LeftButtonKeyUp += new EventHandler<Code.Mouse.MouseHook.MouseHookEventArgs>(this.IfMouseUp);
 			mhClick.LeftButtonKeyDown += new EventHandler<Code.Mouse.MouseHook.MouseHookEventArgs>(this.IfMouseDown);
@@ -452,6 +465,7 @@ namespace upico
 			// at X=100 and moving to 60 gives Left 60, Width 40.
 			if (e.X > lastX)
 			{
+				blankForm_.Left = lastX;
 				blankForm_.Width = e.X - blankForm_.Left;
 			}
 			else 
@@ -462,6 +476,7 @@ namespace upico
 
 			if (e.Y > lastY)
 			{
+				blankForm_.Top = lastY;
 				blankForm_.Height = e.Y - blankForm_.Top;
 			}
 			else 
@@ -494,10 +509,11 @@ namespace upico
 				Code.WinApiWrapper.GDI32.SelectObject(memoryDC, blt2);
 				Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, blankForm_.Left + blankForm_.Width, blankForm_.Top + blankForm_.Height, sourceDC, blankForm_.Left, blankForm_.Top, 0x00cc0020);
 
-				Code.WinApiWrapper.GDI32.DeleteDC(sourceDC);
+				Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
 				Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);
 
 				Bitmap im = Image.FromHbitmap(blt2);
+				Code.WinApiWrapper.GDI32.DeleteObject(blt2);
 
                 //Make
                 saveScreenShot.InitialDirectory = Directory.GetCurrentDirectory();
@@ -518,11 +534,13 @@ namespace upico
                         }
 
                         //Ok, hash ok!
-                        if (utm_ == null) {
-                            utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
-                            utm_.Start();
+                        if (!String.IsNullOrEmpty(hash_)) {
+                            if (utm_ == null) {
+                                utm_ = new UploadTaskManager(ShowProgress, cfgData_.LoadToLastSessionAlbum);
+                                utm_.Start();
+                            }
+                            utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
                         }
-                        utm_.AddTask(new UploadTask(new String[] { saveScreenShot.FileName }, hash_));
                     }
                 }
 			}

@@ -205,6 +205,39 @@ namespace upico.Tests
 			}
 		}
 
+		private static void Mouse(Box box, String handler, int x, int y)
+		{
+			typeof(Box).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { box, new Code.Mouse.MouseHook.MouseHookEventArgs(x, y) });
+		}
+
+		[Fact]
+		public void AreaFromThePressPointIsSavedPreviewedAndUploadedAndAStartAgainUnhooksTheFirst()
+		{
+			// An empty folder: Mono's save dialog hangs when OK comes while it draws thumbnails
+			Directory.SetCurrentDirectory(Directory.CreateDirectory(Path.Combine(host_.Store, "area")).FullName);
+			using (Box box = Start())
+			{
+				SignIn(box, ImageHost.Password);
+				Click(box, "захватитьОбластьЭкранаToolStripMenuItem");
+				int moves = 0;
+				Get<Code.Mouse.MouseHook>(box, "mhClick").MouseMove += (s, e) => moves++;
+				Click(box, "захватитьОбластьЭкранаToolStripMenuItem");
+				Xdotool("mousemove 30 40 sleep 0.2 mousemove 50 60 sleep 0.2");
+				Assert.Equal(0, moves);
+
+				OnShown("DialogForm", f => f.AcceptButton.PerformClick());
+				OnShown("PreviewForm", f => f.AcceptButton.PerformClick());
+				Mouse(box, "IfMouseDown", 300, 300);
+				Mouse(box, "IfMouseMove", 200, 250);
+				Mouse(box, "IfMouseMove", 400, 380);
+				Mouse(box, "IfMouseUp", 400, 380);
+				Assert.True(WaitFor(() => Album(1).Length == 1));
+				Assert.Matches(@"^selectedarea_\d+_\d+_\d+_\d+_\d+_\d+\.png$", Album(1)[0]);
+				using (System.Drawing.Image image = System.Drawing.Image.FromFile(Path.Combine(host_.Store, ImageHost.Email, "1", Album(1)[0])))
+					Assert.Equal(new System.Drawing.Size(100, 80), image.Size);
+			}
+		}
+
 		[Fact]
 		public void HelpOpensTheSitePageInTheBrowser()
 		{

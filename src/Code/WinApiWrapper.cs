@@ -45,6 +45,9 @@ namespace upico.Code
 			[DllImport("user32.dll")]
 			public static extern IntPtr GetWindowDC(IntPtr hWnd);
 
+			[DllImport("user32.dll")]
+			public static extern int ReleaseDC(IntPtr hWnd, IntPtr hdc);
+
 			[DllImport("user32.dll", SetLastError = true)]
 			public static extern bool RegisterHotKey(IntPtr hWnd, int id, uint modifiers, uint vk);
 
@@ -74,6 +77,9 @@ namespace upico.Code
 
 			[DllImport("gdi32.dll")]
 			public static extern bool DeleteDC(IntPtr hdc);
+
+			[DllImport("gdi32.dll")]
+			public static extern bool DeleteObject(IntPtr obj);
 		}
 
 		public static class Enumerations

@@ -17,6 +17,7 @@ int GdipCreateBitmapFromScan0(int width, int height, int stride, int format, voi
 int GdipBitmapSetPixel(GpBitmap *bitmap, int x, int y, unsigned argb);
 int GdipGetImageWidth(GpBitmap *image, unsigned *width);
 int GdipGetImageHeight(GpBitmap *image, unsigned *height);
+int GdipDisposeImage(GpBitmap *image);
 
 #define WM_MOUSEMOVE 0x200
 #define WM_LBUTTONDOWN 0x201
@@ -232,8 +233,11 @@ DC *GetWindowDC(Window hwnd)
 	return dc;
 }
 
+int ReleaseDC(Window hwnd, DC *dc) { free(dc); return 1; }
 DC *CreateCompatibleDC(DC *dc) { return calloc(1, sizeof(DC)); }
 int DeleteDC(DC *dc) { free(dc); return 1; }
+/* The only objects made here are bitmaps */
+int DeleteObject(GpBitmap *bitmap) { return GdipDisposeImage(bitmap) == 0; }
 
 GpBitmap *CreateCompatibleBitmap(DC *dc, int width, int height)
 {

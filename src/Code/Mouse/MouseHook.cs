@@ -43,11 +43,13 @@ namespace upico.Code.Mouse
 		}
 
 		/// <summary>
-		/// Removes the hook
+		/// Removes the hook; a second call does nothing
 		/// </summary>
 		public void Dispose()
 		{
-			WinApiWrapper.User32.UnhookWindowsHookEx(hook_);
+			if (hook_ != IntPtr.Zero)
+				WinApiWrapper.User32.UnhookWindowsHookEx(hook_);
+			hook_ = IntPtr.Zero;
 		}
 
 		private IntPtr HookCallback(int nCode, IntPtr wParam, IntPtr lParam)
