@@ -6,7 +6,7 @@ namespace upico {
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.NotifyIcon notifyIcon;
 		private System.Windows.Forms.ContextMenuStrip contextMenuStrip;
-		private System.Windows.Forms.ToolStripMenuItem hiToolStripMenuItem;
+		private System.Windows.Forms.ToolStripMenuItem сделатьСкриншотЭкранаToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem захватитьОбластьЭкранаToolStripMenuItem;
 		private System.Windows.Forms.ToolStripMenuItem захватитьОкноToolStripMenuItem;
 		private System.Windows.Forms.ToolStripSeparator toolStripMenuItem1;
@@ -43,7 +43,7 @@ namespace upico {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Box));
             this.notifyIcon = new System.Windows.Forms.NotifyIcon(this.components);
             this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.hiToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.сделатьСкриншотЭкранаToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.захватитьОкноToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.захватитьОбластьЭкранаToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem1 = new System.Windows.Forms.ToolStripSeparator();
@@ -68,7 +68,7 @@ namespace upico {
             // contextMenuStrip
             // 
             this.contextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.hiToolStripMenuItem,
+            this.сделатьСкриншотЭкранаToolStripMenuItem,
             this.захватитьОкноToolStripMenuItem,
             this.захватитьОбластьЭкранаToolStripMenuItem,
             this.toolStripMenuItem1,
@@ -81,13 +81,13 @@ namespace upico {
             this.contextMenuStrip.Name = "contextMenuStrip";
             this.contextMenuStrip.Size = new System.Drawing.Size(333, 214);
             // 
-            // hiToolStripMenuItem
+            // сделатьСкриншотЭкранаToolStripMenuItem
             // 
-            this.hiToolStripMenuItem.Name = "hiToolStripMenuItem";
-            this.hiToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl + F12";
-            this.hiToolStripMenuItem.Size = new System.Drawing.Size(332, 22);
-            this.hiToolStripMenuItem.Text = "Сделать скриншот экрана";
-            this.hiToolStripMenuItem.Click += new System.EventHandler(this.hiToolStripMenuItem_Click);
+            this.сделатьСкриншотЭкранаToolStripMenuItem.Name = "сделатьСкриншотЭкранаToolStripMenuItem";
+            this.сделатьСкриншотЭкранаToolStripMenuItem.ShortcutKeyDisplayString = "Ctrl + F12";
+            this.сделатьСкриншотЭкранаToolStripMenuItem.Size = new System.Drawing.Size(332, 22);
+            this.сделатьСкриншотЭкранаToolStripMenuItem.Text = "Сделать скриншот экрана";
+            this.сделатьСкриншотЭкранаToolStripMenuItem.Click += new System.EventHandler(this.сделатьСкриншотЭкранаToolStripMenuItem_Click);
             // 
             // захватитьОкноToolStripMenuItem
             // 

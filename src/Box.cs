@@ -80,7 +80,7 @@ namespace upico
 				// also skips the ones after it.
 				khScreenShot = new Code.KeyboardHook();
 				khScreenShot.RegisterHotKey(upico.Code.ModifierKeys.Control, Keys.F12);
-				khScreenShot.KeyPressed += new EventHandler<KeyPressedEventArgs> (this.hiToolStripMenuItem_Click);
+				khScreenShot.KeyPressed += new EventHandler<KeyPressedEventArgs> (this.сделатьСкриншотЭкранаToolStripMenuItem_Click);
 
 				khWindowShot = new Code.KeyboardHook();
 				khWindowShot.KeyPressed += new EventHandler<KeyPressedEventArgs> (this.IfPressed);
@@ -277,7 +277,7 @@ namespace upico
 		/// <summary>
 		/// Make screenshot
 		/// </summary>
-		private void hiToolStripMenuItem_Click(object sender, EventArgs e)
+		private void сделатьСкриншотЭкранаToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			saveScreenShot.InitialDirectory = Directory.GetCurrentDirectory();
 			// Fields are not zero-padded and stop at seconds, so 9:05:03 gives "..._9_5_3". Two

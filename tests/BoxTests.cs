@@ -197,7 +197,7 @@ namespace upico.Tests
 				SignIn(box, ImageHost.Password);
 				OnShown("DialogForm", f => f.AcceptButton.PerformClick());
 				OnShown("PreviewForm", f => f.AcceptButton.PerformClick());
-				Click(box, "hiToolStripMenuItem");
+				Click(box, "сделатьСкриншотЭкранаToolStripMenuItem");
 				Assert.True(WaitFor(() => Album(1).Length == 1));
 				Assert.Matches(@"^screenshot_\d+_\d+_\d+_\d+_\d+_\d+\.png$", Album(1)[0]);
 				using (System.Drawing.Image image = System.Drawing.Image.FromFile(Path.Combine(host_.Store, ImageHost.Email, "1", Album(1)[0])))
