@@ -15,7 +15,7 @@ namespace upico
 		/// <summary>
 		/// Rasing from 0 to 100 while uploading process is not done
 		/// </summary>
-		private int GlobalIndex;
+		private int uploadProgress;
 
 		/// <summary>
 		/// Each hotkey gets its own KeyboardHook instance, one per key combination registered in
@@ -340,7 +340,7 @@ namespace upico
 		{
 				lock (indexLock)
 				{
-					GlobalIndex = pr;
+					uploadProgress = pr;
 					this.Refresh();
 				}
 			return true;
@@ -351,16 +351,16 @@ namespace upico
 		/// </summary>
 		private void Box_Paint(object sender, PaintEventArgs e)
 		{
-			// The bar fills from the bottom with height 38*GlobalIndex/100 in integer math. At 50
+			// The bar fills from the bottom with height 38*uploadProgress/100 in integer math. At 50
 			// the top edge is 38-19=19, and at 0 the rectangle starts below the client area.
 			using (Brush fill = new SolidBrush(Color.FromArgb(255,255,15)))
-				e.Graphics.FillRectangle(fill, 0, 38 - (38 * GlobalIndex / 100), 38, 38);
+				e.Graphics.FillRectangle(fill, 0, 38 - (38 * uploadProgress / 100), 38, 38);
 			
 			// The percentage text is drawn only while progress is nonzero.
-			if (GlobalIndex != 0)
+			if (uploadProgress != 0)
 			{
 				using (Font font = new Font("Arial", 6.0F))
-					e.Graphics.DrawString(String.Format("{0}%", GlobalIndex.ToString()), font, Brushes.Black, 21, 0);
+					e.Graphics.DrawString(String.Format("{0}%", uploadProgress.ToString()), font, Brushes.Black, 21, 0);
 				
 			}
 

@@ -157,7 +157,7 @@ namespace upico.Tests
 				Drop(box, TwoFiles());
 				Assert.True(WaitFor(() => Album(1).Length == 2));
 				Assert.Equal(new[] { "a.png", "b.png" }, Album(1));
-				Assert.True(WaitFor(() => Get<int>(box, "GlobalIndex") == 0));
+				Assert.True(WaitFor(() => Get<int>(box, "uploadProgress") == 0));
 			}
 		}
 
