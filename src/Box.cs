@@ -395,15 +395,15 @@ namespace upico
 
                     // The bitmap takes the full window rectangle because GetWindowDC covers the
                     // frame as well as the client area.
-                    IntPtr blt2 = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, rect.Width, rect.Height);
-                    Code.WinApiWrapper.GDI32.SelectObject(memoryDC, blt2);
+                    IntPtr hBitmap = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, rect.Width, rect.Height);
+                    Code.WinApiWrapper.GDI32.SelectObject(memoryDC, hBitmap);
                     Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, rect.Width, rect.Height, sourceDC, 0, 0, 0x00cc0020);
 
                     Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
                     Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);
 
-                    Bitmap im = Image.FromHbitmap(blt2);
-                    Code.WinApiWrapper.GDI32.DeleteObject(blt2);
+                    Bitmap im = Image.FromHbitmap(hBitmap);
+                    Code.WinApiWrapper.GDI32.DeleteObject(hBitmap);
 
                     //Make
                     saveScreenShot.InitialDirectory = Directory.GetCurrentDirectory();
@@ -505,15 +505,15 @@ namespace upico
 
 				IntPtr memoryDC = Code.WinApiWrapper.GDI32.CreateCompatibleDC(sourceDC);
 				
-				IntPtr blt2 = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, blankForm_.Width, blankForm_.Height);
-				Code.WinApiWrapper.GDI32.SelectObject(memoryDC, blt2);
+				IntPtr hBitmap = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, blankForm_.Width, blankForm_.Height);
+				Code.WinApiWrapper.GDI32.SelectObject(memoryDC, hBitmap);
 				Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, blankForm_.Left + blankForm_.Width, blankForm_.Top + blankForm_.Height, sourceDC, blankForm_.Left, blankForm_.Top, 0x00cc0020);
 
 				Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
 				Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);
 
-				Bitmap im = Image.FromHbitmap(blt2);
-				Code.WinApiWrapper.GDI32.DeleteObject(blt2);
+				Bitmap im = Image.FromHbitmap(hBitmap);
+				Code.WinApiWrapper.GDI32.DeleteObject(hBitmap);
 
                 //Make
                 saveScreenShot.InitialDirectory = Directory.GetCurrentDirectory();
