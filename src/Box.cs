@@ -397,7 +397,7 @@ namespace upico
                     // frame as well as the client area.
                     IntPtr hBitmap = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, rect.Width, rect.Height);
                     Code.WinApiWrapper.GDI32.SelectObject(memoryDC, hBitmap);
-                    Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, rect.Width, rect.Height, sourceDC, 0, 0, 0x00cc0020);
+                    Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, rect.Width, rect.Height, sourceDC, 0, 0, CopyPixelOperation.SourceCopy);
 
                     Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
                     Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);
@@ -507,7 +507,7 @@ namespace upico
 				
 				IntPtr hBitmap = Code.WinApiWrapper.GDI32.CreateCompatibleBitmap(sourceDC, blankForm_.Width, blankForm_.Height);
 				Code.WinApiWrapper.GDI32.SelectObject(memoryDC, hBitmap);
-				Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, blankForm_.Left + blankForm_.Width, blankForm_.Top + blankForm_.Height, sourceDC, blankForm_.Left, blankForm_.Top, 0x00cc0020);
+				Code.WinApiWrapper.GDI32.BitBlt(memoryDC, 0, 0, blankForm_.Left + blankForm_.Width, blankForm_.Top + blankForm_.Height, sourceDC, blankForm_.Left, blankForm_.Top, CopyPixelOperation.SourceCopy);
 
 				Code.WinApiWrapper.User32.ReleaseDC(hwnd, sourceDC);
 				Code.WinApiWrapper.GDI32.DeleteDC(memoryDC);

@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using System.Runtime.InteropServices;
 
 namespace upico.Code
@@ -73,7 +74,7 @@ namespace upico.Code
 			public static extern IntPtr SelectObject(IntPtr hdc, IntPtr obj);
 
 			[DllImport("gdi32.dll")]
-			public static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int width, int height, IntPtr hdcSrc, int xSrc, int ySrc, int rop);
+			public static extern bool BitBlt(IntPtr hdcDest, int xDest, int yDest, int width, int height, IntPtr hdcSrc, int xSrc, int ySrc, CopyPixelOperation rop);
 
 			[DllImport("gdi32.dll")]
 			public static extern bool DeleteDC(IntPtr hdc);
