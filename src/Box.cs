@@ -145,11 +145,10 @@ namespace upico
 			// centered now and kept where Load leaves it.
 			CenterToScreen();
 			StartPosition = FormStartPosition.Manual;
-			Rectangle work = Screen.PrimaryScreen.WorkingArea;
 
 			// The saved position is applied only when it lies inside the primary working area.
 			// Otherwise the form keeps its centered start.
-			if (work.Width > cfgData_.Left)
+			if (Screen.PrimaryScreen.WorkingArea.Width > cfgData_.Left)
 				Left = cfgData_.Left;
 			if (Screen.PrimaryScreen.WorkingArea.Height > cfgData_.Top)
 				Top = cfgData_.Top;
@@ -294,8 +293,7 @@ namespace upico
 				Thread.Sleep(300); //Wait form hide
 
 				//Make screenshot
-				Rectangle rectangle = Screen.PrimaryScreen.Bounds;
-				Bitmap bmp = new Bitmap(rectangle.Width, Screen.PrimaryScreen.Bounds.Height);
+				Bitmap bmp = new Bitmap(Screen.PrimaryScreen.Bounds.Width, Screen.PrimaryScreen.Bounds.Height);
 				Graphics gr = Graphics.FromImage(bmp);
 
 				//Copy screen
@@ -363,8 +361,6 @@ namespace upico
 					e.Graphics.DrawString(String.Format("{0}%", uploadProgress.ToString()), font, Brushes.Black, 21, 0);
 				
 			}
-
-			return;
 		}
 
 		private void pictureBox1_MouseDown(object sender, MouseEventArgs e) {
